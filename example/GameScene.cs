@@ -198,8 +198,8 @@ public class GameScene {
 				+ " marker on " + part._EnemyController.TolkNap.transform.parent.gameObject.name : h.collider.gameObject.name;
 		}
 		GameObject[] models = { p.Gun, p.M16, p.Bow, p.Catana, p.ShotGun };
-		var playing = Host.scene.SelectMany(g => g.GetComponent<Animation>() is Animation a && a.isPlaying ? new[] { g.name + ":" + a.clip.name } : new string[0])
-			.Concat(Host.scene.SelectMany(g => g.GetComponent<AudioSource>() is AudioSource s && s.isPlaying ? new[] { g.name + ":" + s.clip.name } : new string[0]));
+		var playing = Host.scene.SelectMany(g => g.GetComponent<Animation>() is Animation a && a.isPlaying ? new[] { g.name + ":" + a.clip?.name } : new string[0])
+			.Concat(Host.scene.SelectMany(g => g.GetComponent<AudioSource>() is AudioSource s && s.isPlaying ? new[] { g.name + ":" + s.clip?.name } : new string[0]));
 		Vector3 pos = p.transform.position, view = p._MainCamera.transform.eulerAngles;
 		return string.Format(CultureInfo.InvariantCulture,
 			"HP {0} | pos {1:0.00} {2:0.00} {3:0.00} | yaw {4:0.0} pitch {5:0.0} | TypeGun {6} model {7} picker {8} | Stels {9} sprite {10} | AutoNavodka {11} | ray {12} | kills {13} chasing {14} | blood {15} flying {16} | playing {17} | timeScale {18} | MenuVin {19} \"{20}\" | coins {21}",

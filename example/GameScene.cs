@@ -38,35 +38,27 @@ public class GameScene {
 		p.JumpForce = 300;
 		p.ForceShiriken = 1000;
 
-		p.Gun = Make("Gun", cam, 0.2f, -0.2f, 0.4f);
+		p.Gun = Weapon("Gun", cam, true, out p.AnimationPistol, out p.AudioSourcePistol);
 		p.AnimatorPistol = p.Gun.AddComponent<Animator>();
-		p.AnimationPistol = p.Gun.AddComponent<Animation>();
-		p.AudioSourcePistol = p.Gun.AddComponent<AudioSource>();
 		p.MusFlashPist1 = p.Gun.AddComponent<MeshRenderer>();
 		p.MusFlashPist2 = p.Gun.AddComponent<MeshRenderer>();
 		p.AnimPistol = Clip<AnimationClip>("pistolShot", 0.3f);
 		p.clipShootPistol = Clip<AudioClip>("pistolSound", 0.3f);
-		p.M16 = Make("M16", cam, 0.2f, -0.2f, 0.4f, false);
-		p.AnimationM16 = p.M16.AddComponent<Animation>();
-		p.AudioSourceM16 = p.M16.AddComponent<AudioSource>();
+		p.M16 = Weapon("M16", cam, false, out p.AnimationM16, out p.AudioSourceM16);
 		p.MusFlashM161 = p.M16.AddComponent<MeshRenderer>();
 		p.MusFlashM162 = p.M16.AddComponent<MeshRenderer>();
 		p.Anim16 = Clip<AnimationClip>("m16Shot", 1);
 		p.clipM16 = Clip<AudioClip>("m16Sound", 0.1f);
-		p.ShotGun = Make("ShotGun", cam, 0.2f, -0.2f, 0.4f, false);
-		p.AnimationDrob = p.ShotGun.AddComponent<Animation>();
-		p.AudioSourceDrob = p.ShotGun.AddComponent<AudioSource>();
+		p.ShotGun = Weapon("ShotGun", cam, false, out p.AnimationDrob, out p.AudioSourceDrob);
 		p.AnimDrob = Clip<AnimationClip>("shotgunShot", 0.8f);
 		p.clipDrob = Clip<AudioClip>("shotgunSound", 0.8f);
-		p.Catana = Make("Catana", cam, 0.2f, -0.2f, 0.4f, false);
-		p.AnimationCatana = p.Catana.AddComponent<Animation>();
-		p.AudioSourceCatana = p.Catana.AddComponent<AudioSource>();
+		p.Catana = Weapon("Catana", cam, false, out p.AnimationCatana, out p.AudioSourceCatana);
 		p.animCatana = Clip<AnimationClip>("katanaSwing", 0.5f);
 		p.clipCatana = Clip<AudioClip>("katanaSound", 0.5f);
-		p.Bow = Make("Bow", cam, 0, 0, 0.3f, false);
+		p.Bow = Weapon("Bow", cam, false, out Animation bowAnimation, out AudioSource bowAudio);
 		Bow bow = p._Bow = p.Bow.AddComponent<Bow>();
-		bow.AnimationBow = p.Bow.AddComponent<Animation>();
-		bow._AudioSource = p.Bow.AddComponent<AudioSource>();
+		bow.AnimationBow = bowAnimation;
+		bow._AudioSource = bowAudio;
 		bow.animBow = Clip<AnimationClip>("bowShot", 0.6f);
 		bow.clipBow = Clip<AudioClip>("bowSound", 0.6f);
 		bow.ArrowPrefab = Projectile("Arrow");
@@ -121,6 +113,14 @@ public class GameScene {
 		g.transform.SetParent(parent?.transform);
 		g.transform.localPosition = new Vector3(x, y, z);
 		g.SetActive(active);
+		return g;
+	}
+
+	/// <summary>A weapon model in front of the camera, with its Animation and AudioSource.</summary>
+	static GameObject Weapon(string name, GameObject cam, bool active, out Animation animation, out AudioSource audio) {
+		GameObject g = Make(name, cam, 0, 0, 0.3f, active);
+		animation = g.AddComponent<Animation>();
+		audio = g.AddComponent<AudioSource>();
 		return g;
 	}
 

@@ -84,7 +84,6 @@ public class GameScene {
 		p.spriteStels2 = new Sprite { name = "stels2" };
 		p.StelsImage.sprite = p.spriteStels1;
 		p.ImageJoyRight = Make("JoyRight", null, 0, 0, 0).AddComponent<Image>();
-		p.ImageJoyLeft = Make("JoyLeft", null, 0, 0, 0).AddComponent<Image>();
 		p.ImageGuns = Make("ImageGuns", null, 0, 0, 0, false);
 		p.MenuVin = Make("MenuVin", null, 0, 0, 0, false);
 		p.textRsult = Make("textRsult", p.MenuVin, 0, 0, 0).AddComponent<Text>();

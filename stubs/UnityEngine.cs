@@ -177,7 +177,7 @@ namespace UnityEngine {
 		public static int Range(int min, int max) { return random.Next(min, max); }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch {
 		public TouchPhase phase;

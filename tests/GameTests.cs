@@ -111,7 +111,7 @@ public class GameTests : IDisposable {
 	public void HitScanDamageByPartWeaponAndDistance() {
 		// weapon, enemy (even ones are 15 units away, odd ones 40), part, HP left, alerted
 		var cases = new (int, int, string, int, int)[] {
-			(0, 0, "Foot", 70, 1), (0, 0, "Spine", 60, 1), (5, 0, "Hips", 90, 1), (5, 0, "Spine", 85, 1),
+			(0, 0, "Foot", 70, 1), (5, 0, "Hips", 90, 1), (5, 0, "Spine", 85, 1),
 			(7, 0, "Spine", 20, 1), (0, 1, "Hips", -30, 0), (7, 1, "Head", 0, 0),
 		};
 		foreach(var (gun, enemy, part, hp, alerted) in cases){

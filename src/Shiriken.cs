@@ -10,6 +10,9 @@ public class Shiriken : MonoBehaviour {
 	public string TagSpine;
 	public string TagHead;
 	public float tm;
+	// Set on the first body-part hit: Destroy waits for the frame's end, and the parts this star
+	// touches in the same step must not be hit too.
+	private int hit;
 	// Use this for initialization
 	void Start () {
 		
@@ -28,6 +31,9 @@ public class Shiriken : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
+		if(hit == 1){
+			return;
+		}
 		if(other.gameObject.tag == TagHips){
 			other.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.HP -= 40;
 			// Relies on exactly one object tagged "Player" that has a Camera child.
@@ -35,16 +41,19 @@ public class Shiriken : MonoBehaviour {
 			other.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.ObjectCamera = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<Camera>().gameObject;
 			other.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.GoNavMesh = 1;
 				Destroy(this.gameObject);
+			hit = 1;
 		}
 
 		if(other.gameObject.tag == TagFoot){
 			other.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.HP -= 40;
 			Destroy(this.gameObject);
+			hit = 1;
 		}
 
 		if(other.gameObject.tag == TagSpine){
 			other.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.HP -= 45;
 			Destroy(this.gameObject);
+			hit = 1;
 		}
 		
 		if(other.gameObject.tag == TagHead){
@@ -60,6 +69,7 @@ public class Shiriken : MonoBehaviour {
 				GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>().TextStels.gameObject.GetComponent<Animation>().Play();	
 			}
 				Destroy(this.gameObject);
+			hit = 1;
 		}
 	}
 }

@@ -316,6 +316,7 @@ namespace UnityEngine {
 				body.transform.position = p;
 			}
 			// A body's sphere is swept from where it was at the last step, so nothing fast passes through.
+			// Destroy waits for the frame's end, so a body destroyed in OnTriggerEnter still gets this step's other contacts.
 			List<SphereCollider> spheres = live.OfType<SphereCollider>().ToList();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			foreach (Rigidbody body in live.OfType<Rigidbody>()) {
@@ -324,7 +325,7 @@ namespace UnityEngine {
 				Vector3 to = a.worldCenter, from = body.last ?? to;
 				body.last = to;
 				foreach (SphereCollider b in spheres) {
-					if (b.gameObject == a.gameObject || Host.dying.Contains(a.gameObject)) continue;
+					if (b.gameObject == a.gameObject) continue;
 					if (Distance(from, to, b.worldCenter) > a.radius + b.radius) continue;
 					if (!touching.Contains((a, b)) && !touching.Contains((b, a)) && !now.Contains((b, a))) {
 						Host.Send(a.gameObject, "OnTriggerEnter", b);

@@ -165,6 +165,10 @@ public class GameTests : IDisposable {
 		Aim(2, "Hips");
 		Run("ShotFire", "wait 50");
 		Assert.Equal((60, 1), (g.Enemies[2].HP, g.Enemies[2].GoNavMesh));
+		// Aimed between hips and spine, the star enters both in one step and hits once.
+		g = new GameScene();
+		Run("EnableGuns 1", "touch 0 -2.48", "ShotFire", "wait 50");
+		Assert.Equal(60, g.Enemies[0].HP);
 	}
 
 	[Fact]

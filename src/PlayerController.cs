@@ -188,7 +188,6 @@ public class PlayerController : MonoBehaviour {
 			if(death == 1){
 				// stopStartVid latches the ad so it is shown once per death, not every frame.
 				if(stopStartVid == 0){
-				int nuuu = Random.Range(0,3);
 				AppodealAds.Unity.Api.Appodeal.show(1);
 				stopStartVid = 1;
 				}

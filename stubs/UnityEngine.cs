@@ -172,11 +172,6 @@ namespace UnityEngine {
 		public static int height = 720;
 	}
 
-	public static class Random {
-		static readonly System.Random random = new System.Random();
-		public static int Range(int min, int max) { return random.Next(min, max); }
-	}
-
 	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch {

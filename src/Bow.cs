@@ -17,7 +17,7 @@ public class Bow : MonoBehaviour {
 			_AudioSource.Play();
 			AnimationBow.clip = animBow;
 			AnimationBow.Play();
-			GameObject go = (GameObject)Instantiate(ArrowPrefab,transform.position,transform.rotation);
+			GameObject go = Instantiate(ArrowPrefab,transform.position,transform.rotation);
 			go.GetComponent<Rigidbody>().AddForce(transform.forward * ForceArrow);
 		}
 	}

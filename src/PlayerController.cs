@@ -462,7 +462,7 @@ public class PlayerController : MonoBehaviour {
 	if(TypeGun == 1){
 		AudioSourceShirik.clip = clipShirik;
 		AudioSourceShirik.Play();
-		GameObject go = (GameObject)Instantiate(ShirikenPrefab,RayObject.transform.position,Quaternion.identity);
+		GameObject go = Instantiate(ShirikenPrefab,RayObject.transform.position,Quaternion.identity);
 		go.GetComponent<Rigidbody>().AddForce(RayObject.transform.forward * ForceShiriken);
 	}
 
@@ -498,7 +498,7 @@ public class PlayerController : MonoBehaviour {
 			AudioSourceShirik.Play();
 			// The dart is set to a fixed local pose under RayObject, then unparented, so it leaves
 			// at that offset aligned with the aim.
-			GameObject go = (GameObject)Instantiate(DartPrefab,RayObject.transform.position,Quaternion.identity);
+			GameObject go = Instantiate(DartPrefab,RayObject.transform.position,Quaternion.identity);
 			go.transform.SetParent(RayObject.transform);
 			go.transform.localPosition = new Vector3(-0.003199905f,0.002799988f,-0.4401993f);
 			go.transform.localRotation = Quaternion.Euler(0,0,0);

@@ -320,7 +320,7 @@ public class PlayerController : MonoBehaviour {
 				// The hit marker is placed at the impact point, facing the shooter, then parented
 				// to the hit part so it moves with the body.
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.ObjectTolk = hit.transform.gameObject;
-				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.position = new Vector3(hit.point.x,hit.point.y,hit.point.z);
+				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.position = hit.point;
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.rotation = Quaternion.LookRotation(RayObject.transform.position - hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.ObjectTolk.transform.position);
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.SetParent(hit.transform.gameObject.transform);
 			// Past 27 units an unaware enemy takes an extra 100 on top of the weapon damage,
@@ -352,7 +352,7 @@ public class PlayerController : MonoBehaviour {
 		if(hit.transform.gameObject.tag == TagFoot){
 			Instantiate(BloodPrefab,hit.point,Quaternion.identity);
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.ObjectTolk = hit.transform.gameObject;
-				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.position = new Vector3(hit.point.x,hit.point.y,hit.point.z);
+				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.position = hit.point;
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.rotation = Quaternion.LookRotation(RayObject.transform.position - hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.ObjectTolk.transform.position);
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.SetParent(hit.transform.gameObject.transform);
 			if(hit.distance > 27){
@@ -380,7 +380,7 @@ public class PlayerController : MonoBehaviour {
 		if(hit.transform.gameObject.tag == TagSpine){
 			Instantiate(BloodPrefab,hit.point,Quaternion.identity);
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.ObjectTolk = hit.transform.gameObject;
-				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.position = new Vector3(hit.point.x,hit.point.y,hit.point.z);
+				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.position = hit.point;
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.rotation = Quaternion.LookRotation(RayObject.transform.position - hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.ObjectTolk.transform.position);
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.SetParent(hit.transform.gameObject.transform);
 			if(hit.distance > 27){
@@ -411,7 +411,7 @@ public class PlayerController : MonoBehaviour {
 		if(hit.transform.gameObject.tag == TagHead){
 			Instantiate(BloodPrefab,hit.point,Quaternion.identity);
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.ObjectTolk = hit.transform.gameObject;
-				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.position = new Vector3(hit.point.x,hit.point.y,hit.point.z);
+				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.position = hit.point;
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.rotation = Quaternion.LookRotation(RayObject.transform.position - hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.ObjectTolk.transform.position);
 				hit.transform.gameObject.GetComponent<PosredEnemyContrl>()._EnemyController.TolkNap.transform.SetParent(hit.transform.gameObject.transform);
 				if(TypeGun == 0){

@@ -533,7 +533,7 @@ public class PlayerController : MonoBehaviour {
 	/// All weapon models are hidden and clips cleared before the chosen one is shown; types 5 and 6
 	/// both show the M16 model, and types 1 and 4 show none.
 	/// </summary>
-	public void EnableGuns(int gunnn){
+	public void EnableGuns(int typeGun){
 			AnimationM16.clip = null;
 			AudioSourceM16.clip = null;
 			AnimationPistol.clip = null;
@@ -547,28 +547,28 @@ public class PlayerController : MonoBehaviour {
 			M16.SetActive(false);
 			Bow.SetActive(false);
 			ShotGun.SetActive(false);
-			if(gunnn == 0){
+			if(typeGun == 0){
 				if(!Gun.activeSelf){
 					Gun.SetActive(true);
 				}
 			}
-			if(gunnn == 2){
+			if(typeGun == 2){
 				Catana.SetActive(true);
 			}
-			if(gunnn == 3){
+			if(typeGun == 3){
 				Bow.SetActive(true);
 			}
-			if(gunnn == 5){
+			if(typeGun == 5){
 				M16.SetActive(true);
 			}
-			if(gunnn == 6){
+			if(typeGun == 6){
 				M16.SetActive(true);
 			}
-			if(gunnn == 7){
+			if(typeGun == 7){
 				ShotGun.SetActive(true);
 			}
 
-		TypeGun = gunnn;
+		TypeGun = typeGun;
 		ImageGuns.SetActive(false);	
 	}
 	/// <summary>
